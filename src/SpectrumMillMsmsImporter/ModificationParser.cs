@@ -13,7 +13,7 @@ namespace SpectrumMillMsmsImporter
     /// </summary>
     internal class ModificationParser
     {
-        private readonly Dictionary<string, string> descriptions = new();
+        private readonly Dictionary<string, string> descriptions = new(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>
         /// Tokens are split on spaces and kept only if they hold exactly one colon. In "C:57.0999
@@ -42,8 +42,8 @@ namespace SpectrumMillMsmsImporter
         }
 
         /// <summary>
-        /// Lowercase letters mark modified residues. Each one is looked up exactly as it appears
-        /// and recorded at its zero-based index, so "PEpTIDE" gives one modification at position 2.
+        /// Lowercase letters mark modified residues. Each one is looked up whatever its case and
+        /// recorded at its zero-based index, so "PEpTIDE" gives one modification at position 2.
         /// </summary>
         public IEnumerable<PeptideModification> Modifications(string sequence)
         {
