@@ -10,11 +10,11 @@ namespace MsmsImportExport
     {
         /// <summary>
         /// Indexed by letter minus 'A'. The value -1 marks O, U and X, which ResidueMass rejects. B
-        /// and Z hold the means of D/N and E/Q, e.g. (115.02694 + 114.04293) / 2 = 114.534935.
+        /// and Z hold the means of D/N and E/Q.
         /// </summary>
         private static readonly double[] monoisotopicMass = {
             71.037114, // A
-            114.53493499999999, // B
+            (115.02694 + 114.04293) / 2, // B
             103.00919, // C
             115.02694, // D
             129.04259, // E
