@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using MsmsImportExport;
 using Nonlinear.Extensibility;
-using SpectrumMillMsmsImporter;
 
 namespace SpectrumMillMsmsImporter
 {
@@ -23,7 +22,7 @@ namespace SpectrumMillMsmsImporter
         [Export("Nonlinear.Rothbury.Lcms.ProteinIdImportMethod")]
         [ExportMetadata("Identifier", "SpectrumMill")]
         [ExportMetadata("Title", "SpectrumMill (*.tsv & .pkl)")]
-        public static IEnumerable<IDictionary<string, object>> ImportFromXml()
+        public static IEnumerable<IDictionary<string, object>> ImportSearchResults()
         {
             using (var openDialog = new OpenFileDialog())
             {
@@ -34,7 +33,7 @@ namespace SpectrumMillMsmsImporter
                 // Returns null, not an empty list, when the dialog is cancelled.
                 if (openDialog.ShowDialog() == DialogResult.OK)
                 {
-                    var haveHits = new List<IDictionary<string, object>>();
+                    var hits = new List<IDictionary<string, object>>();
                     // Hits from all selected files are concatenated, and an error in any one file
                     // aborts the whole import.
                     foreach (var fileName in openDialog.FileNames)
@@ -46,11 +45,11 @@ namespace SpectrumMillMsmsImporter
                             // AddRange enumerates the lazy ReadHits sequence here, while the file
                             // is still open. Deferring it past these using blocks would read a
                             // disposed stream.
-                            haveHits.AddRange(from h in SpectrumMillReader.ReadHits(reader)
+                            hits.AddRange(from h in SpectrumMillReader.ReadHits(reader)
                                               select h.ToExportFormat());
                         }
                     }
-                    return haveHits;
+                    return hits;
                 }
                 return null;
             }

@@ -13,7 +13,7 @@ namespace SpectrumMillMsmsImporter.Tests
         private const string Row = "run_09.10030.10031.PKL\tPEPcTIDE\t(K)\t(A)\t1000.0\t12345\tSome protein\t50000.5\t2\t15.5\tC:57.0215 M:Oxidation";
 
         /// <summary>
-        /// Reads the hits and their export format as ImportFromXml joins them.
+        /// Reads the hits and their export format as ImportSearchResults joins them.
         /// </summary>
         private static List<IDictionary<string, object>> Import(string text)
         {
