@@ -59,13 +59,13 @@ namespace SpectrumMillMsmsImporter
                 writer.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}\t{1}\t{2}", precursorMz, precursorIntensity, charge));
                 var masses = (IEnumerable<double>)msmsTrace.Get<double[]>("masses");
                 var intensities = (IEnumerable<double>)msmsTrace.Get<double[]>("intensities");
-                var enumerator = masses.GetEnumerator();
-                var enumerator2 = intensities.GetEnumerator();
+                var massEnumerator = masses.GetEnumerator();
+                var intensityEnumerator = intensities.GetEnumerator();
                 // Stops at the shorter of the two arrays, so surplus masses or intensities are not
                 // written.
-                while (enumerator.MoveNext() && enumerator2.MoveNext())
+                while (massEnumerator.MoveNext() && intensityEnumerator.MoveNext())
                 {
-                    writer.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}\t{1}", enumerator.Current, enumerator2.Current));
+                    writer.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}\t{1}", massEnumerator.Current, intensityEnumerator.Current));
                 }
             }
         }
