@@ -126,10 +126,10 @@ namespace SpectrumMillMsmsImporter
                 var modificationDescriptions = new ModificationParser(csvReader[modificationColumn]);
                 // matched_parent_mass is taken as a singly protonated m/z, so 1000.0 gives a
                 // molecular mass of 1000.0 - 1.00727646688 = 998.99272353312.
-                var mc = new MassCharge(peptideMass, 1);
+                var massCharge = new MassCharge(peptideMass, 1);
                 // Modifications are read from the sequence before it is uppercased, because its
                 // lowercase letters mark the modified residues.
-                var peptide = new PeptideInformation(AminoAcid(previous), sequence.ToUpper(CultureInfo.InvariantCulture), AminoAcid(next), modificationDescriptions.Modifications(sequence), mc.MolecularMass);
+                var peptide = new PeptideInformation(AminoAcid(previous), sequence.ToUpper(CultureInfo.InvariantCulture), AminoAcid(next), modificationDescriptions.Modifications(sequence), massCharge.MolecularMass);
                 var protein = new ProteinInformation(Accession(rawAccession), textDescription, expectedMass);
                 var runName = fileName.RunName;
                 // Select is deferred but captures only this row's locals, so the hits stay correct
@@ -139,14 +139,14 @@ namespace SpectrumMillMsmsImporter
             return success;
         }
 
-        private string ReadRequiredField(string userPresentablefieldName, int fieldIndex)
+        private string ReadRequiredField(string userPresentableFieldName, int fieldIndex)
         {
             var field = csvReader[fieldIndex];
             if (string.IsNullOrEmpty(field))
             {
                 // Adds 2 to the record index so the message gives a file line number that counts
                 // the header line.
-                throw new InvalidOperationException(string.Format(CultureInfo.CurrentCulture, "Missing {0} on line {1}", userPresentablefieldName,  csvReader.CurrentRecordIndex + 2));
+                throw new InvalidOperationException(string.Format(CultureInfo.CurrentCulture, "Missing {0} on line {1}", userPresentableFieldName,  csvReader.CurrentRecordIndex + 2));
             }
             return field;
         }
