@@ -15,9 +15,9 @@ namespace MsmsImportExport
         /// A missing key throws InvalidOperationException, and a value of the wrong type throws
         /// InvalidCastException from the cast.
         /// </summary>
-        public static T? Get<T>(this IDictionary<string, object?> hit, string name)
+        public static T? Get<T>(this IDictionary<string, object?> dictionary, string name)
         {
-            if (!hit.TryGetValue(name, out var value))
+            if (!dictionary.TryGetValue(name, out var value))
             {
                 throw new InvalidOperationException(string.Format(CultureInfo.CurrentCulture, "Element: {0} not found", name));
             }
@@ -27,19 +27,19 @@ namespace MsmsImportExport
         /// <summary>
         /// Only a missing key yields the default; a present value of the wrong type still throws.
         /// </summary>
-        public static T Get<T>(this IDictionary<string, object> hit, string name, T defaultValue)
+        public static T Get<T>(this IDictionary<string, object> dictionary, string name, T defaultValue)
         {
-            return !hit.TryGetValue(name, out var value) ? defaultValue : (T)value;
+            return !dictionary.TryGetValue(name, out var value) ? defaultValue : (T)value;
         }
 
         /// <summary>
         /// Add throws on a duplicate key, and the items before it stay added.
         /// </summary>
-        internal static void AddRange(this IDictionary<string, object?> hit, IEnumerable<KeyValuePair<string, object?>> items)
+        internal static void AddRange(this IDictionary<string, object?> dictionary, IEnumerable<KeyValuePair<string, object?>> items)
         {
             foreach (var item in items)
             {
-                hit.Add(item);                
+                dictionary.Add(item);
             }
         }
     }

@@ -12,8 +12,7 @@ namespace MsmsImportExport
         {
             // m/z = M / z + proton, so M 1000 at charge 2 gives 501.00727646688. MolecularMass
             // inverts this.
-            var massCharge = molecularMass/charge + protonMass;
-            return new MassCharge(massCharge, charge);
+            return new MassCharge(molecularMass/charge + protonMass, charge);
         }
 
         public static MassCharge FromMHPlus(double mhPlus, int charge)
