@@ -16,7 +16,7 @@ namespace MsmsImportExport
         private readonly Stream stream;
   
         /// <summary>
-        /// Create an reader from a text stream.
+        /// Create a reader from a text stream.
         /// </summary>
         /// <param name="stream">Text stream</param>
         protected MsmsIonSearchResultsReader(Stream stream)

@@ -8,7 +8,7 @@ using MsmsImportExport;
 namespace SpectrumMillMsmsImporter
 {
     /// <summary>
-    /// Compose a list of peptide modifications from the modified aminio acids list given in the Spectrum Mill output.
+    /// Compose a list of peptide modifications from the modified amino acids list given in the Spectrum Mill output.
     /// An example of this string is "C:57.0999 M:O 12.0379 Q:Omega-N-methylarginine".
     /// </summary>
     internal class ModificationParser
